@@ -52,14 +52,14 @@ namespace UnityEngine
         internal static void Step()
         {
             float dt = Time.deltaTime;
+            var colliders = PlayerLoop.Active<Collider2D>();
             foreach (var body in PlayerLoop.Active<Rigidbody2D>())
             {
                 body.velocity += (gravity * body.gravityScale + body.force * (1 / body.mass)) * dt;
                 body.force = new Vector2(0, 0);
-                Move(body, new Vector2(body.velocity.x * dt, 0));
-                Move(body, new Vector2(0, body.velocity.y * dt));
+                Move(body, new Vector2(body.velocity.x * dt, 0), colliders);
+                Move(body, new Vector2(0, body.velocity.y * dt), colliders);
             }
-            var colliders = PlayerLoop.Active<Collider2D>();
             var touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -82,12 +82,12 @@ namespace UnityEngine
         }
 
         /// <summary>Moves a body along one axis; a solid collider it then overlaps stops it flush, that axis' velocity zeroed.</summary>
-        static void Move(Rigidbody2D body, Vector2 step)
+        static void Move(Rigidbody2D body, Vector2 step, List<Collider2D> colliders)
         {
             var box = body.GetComponent<Collider2D>();
             body.transform.position += (Vector3)step;
             if (box == null || (step.x == 0 && step.y == 0)) return;
-            foreach (var wall in PlayerLoop.Active<Collider2D>().Where(c => !c.isTrigger && c.gameObject != body.gameObject
+            foreach (var wall in colliders.Where(c => !c.isTrigger && c.gameObject != body.gameObject
                 && c.Meets(body.transform.position, box.size, 1e-4f)))
             {
                 Vector3 p = body.transform.position, w = wall.transform.position;
