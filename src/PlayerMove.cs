@@ -133,9 +133,8 @@ public class PlayerMove : MonoBehaviour
         if(col.tag =="Respawn")
         {
 
-            // A Respawn trigger costs all three lives at once: from full, 3 to 0 shows
-            // PrintLife[0].
-            Life = Life - 3;
+            // A Respawn trigger costs all remaining lives at once and shows PrintLife[0].
+            Life = 0;
             PrintLife[Life].SetActive(true);
         }
 

@@ -169,9 +169,8 @@ public class PlayerMove2 : MonoBehaviour
         if (col.tag == "Respawn")
         {
 
-            // A Respawn trigger costs all three lives at once: from full, 3 to 0 shows
-            // PrintLife[0].
-            Life = Life - 3;
+            // A Respawn trigger costs all remaining lives at once and shows PrintLife[0].
+            Life = 0;
             PrintLife[Life].SetActive(true);
         }
 

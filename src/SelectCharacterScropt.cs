@@ -73,7 +73,7 @@ public class SelectCharacterScropt : MonoBehaviour
 
         }
 
-        // Held sticks move a cursor at most one slot per 0.2 s.
+        // Held sticks move a cursor at most one slot per 0.2 s, and not past the first or last slot.
         ChangeP1Time = ChangeP1Time + Time.deltaTime;
         ChangeP2Time = ChangeP2Time + Time.deltaTime;
 
@@ -81,7 +81,7 @@ public class SelectCharacterScropt : MonoBehaviour
         if (!P1Selected)
         {
 
-            if (Input.GetAxis("Joy1_Horizontal") > 0 && ChangeP1Time > 0.2f)
+            if (Input.GetAxis("Joy1_Horizontal") > 0 && ChangeP1Time > 0.2f && ActualPositionP1 < Positions.Count - 1)
             {
 
                 Player1.transform.position = Positions[ActualPositionP1 + 1].transform.position;
@@ -92,7 +92,7 @@ public class SelectCharacterScropt : MonoBehaviour
             }
 
 
-            if (Input.GetAxis("Joy1_Horizontal") < 0 && ChangeP1Time > 0.2f)
+            if (Input.GetAxis("Joy1_Horizontal") < 0 && ChangeP1Time > 0.2f && ActualPositionP1 > 0)
             {
 
 
@@ -111,7 +111,7 @@ public class SelectCharacterScropt : MonoBehaviour
         if (!P2Selected)
         {
 
-            if (Input.GetAxis("Joy2_Horizontal") > 0 && ChangeP2Time > 0.2f)
+            if (Input.GetAxis("Joy2_Horizontal") > 0 && ChangeP2Time > 0.2f && ActualPositionP2 < Positions.Count - 1)
             {
 
                 Player2.transform.position = Positions[ActualPositionP2 + 1].transform.position;
@@ -122,7 +122,7 @@ public class SelectCharacterScropt : MonoBehaviour
             }
 
 
-            if (Input.GetAxis("Joy2_Horizontal") < 0 && ChangeP2Time > 0.2f)
+            if (Input.GetAxis("Joy2_Horizontal") < 0 && ChangeP2Time > 0.2f && ActualPositionP2 > 0)
             {
 
 
@@ -155,17 +155,18 @@ public class SelectCharacterScropt : MonoBehaviour
 
 
         // Indices were read at the top of this frame, so a cursor that lands on the other is
-        // pushed one slot further on its next frame, in the direction it was moving.
+        // pushed one slot further on its next frame, in the direction it was moving, or back
+        // where it came from when the other sits on the first or last slot.
         if(!MoveLeftP1 && ActualPositionP1 == ActualPositionP2 && MovingP1)
         {
 
-            Player1.transform.position = Positions[ActualPositionP1 + 1].transform.position;
+            Player1.transform.position = Positions[ActualPositionP1 < Positions.Count - 1 ? ActualPositionP1 + 1 : ActualPositionP1 - 1].transform.position;
         }
 
         if (!MoveLeftP2 && ActualPositionP1 == ActualPositionP2 && MovingP2)
         {
 
-            Player2.transform.position = Positions[ActualPositionP2 + 1].transform.position;
+            Player2.transform.position = Positions[ActualPositionP2 < Positions.Count - 1 ? ActualPositionP2 + 1 : ActualPositionP2 - 1].transform.position;
         }
 
 
@@ -173,13 +174,13 @@ public class SelectCharacterScropt : MonoBehaviour
         if (MoveLeftP1 && ActualPositionP1 == ActualPositionP2 && MovingP1)
         {
 
-            Player1.transform.position = Positions[ActualPositionP1 - 1].transform.position;
+            Player1.transform.position = Positions[ActualPositionP1 > 0 ? ActualPositionP1 - 1 : ActualPositionP1 + 1].transform.position;
         }
 
         if (MoveLeftP2 && ActualPositionP1 == ActualPositionP2 && MovingP2)
         {
 
-            Player2.transform.position = Positions[ActualPositionP2 - 1].transform.position;
+            Player2.transform.position = Positions[ActualPositionP2 > 0 ? ActualPositionP2 - 1 : ActualPositionP2 + 1].transform.position;
         }
 
        // Joystick2Button0 confirms Player 1 and Joystick1Button0 confirms Player 2, matching the

@@ -96,6 +96,22 @@ public class GameTests
     }
 
     [Fact]
+    public void SelectCursorsStopAtTheEndsAndArePushedBackOffTheOtherThere()
+    {
+        ToSelect();
+        Play("100 Joy1_Horizontal=-1 Joy2_Horizontal=1");
+        Assert.Equal(At("Slot0"), At("Player1"));
+        Assert.Equal(At("Slot7"), At("Player2"));
+        Play("101 Joy1_Horizontal=1");
+        Assert.Equal(At("Slot6"), At("Player1"));
+        Play("100 Joy2_Horizontal=-1", "100 Joy1_Horizontal=1");
+        Assert.Equal(At("Slot0"), At("Player2"));
+        Assert.Equal(At("Slot7"), At("Player1"));
+        Play("200 Joy1_Horizontal=-1");
+        Assert.DoesNotContain("Exception", output.ToString());
+    }
+
+    [Fact]
     public void SelectEscapeReturnsToTheMenu()
     {
         ToSelect();
@@ -197,13 +213,17 @@ public class GameTests
         Assert.NotNull(Find("Player1PrintLife0"));
     }
 
-    [Fact]
-    public void RespawnTakesAllThreeLives()
+    [Theory]
+    [InlineData("Player2", "", "80 Joy2_Horizontal=1")]
+    [InlineData("Player2", "10 Joy1_Horizontal=1,Joystick2Button1,20", "80 Joy2_Horizontal=1")]
+    [InlineData("Player1", "10,E,20", "10 Joy1_Horizontal=1,Joy1_Horizontal=1 Joystick2Button0,100 Joy1_Horizontal=1")]
+    public void RespawnTakesAllRemainingLives(string player, string hits, string fall)
     {
         ToLevel();
-        Play("80 Joy2_Horizontal=1");
-        Assert.Null(Find("Player2"));
-        Assert.NotNull(Find("Player2PrintLife0"));
+        Play(hits.Split(','));
+        Play(fall.Split(','));
+        Assert.Null(Find(player));
+        Assert.NotNull(Find(player + "PrintLife0"));
     }
 
     [Fact]
